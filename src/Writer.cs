@@ -44,7 +44,7 @@ namespace SimilarPagesFinder
             // default handler.
             string path = string.Format("{0}\\{1}", Path.GetTempPath(), "tmp" + DateTime.Now.ToString("dmyhis") + ".htm");
             File.WriteAllText(path, s);
-            Process.Start(path);
+            Process.Start(new ProcessStartInfo(path) { UseShellExecute = true });
         }
     }
 }
