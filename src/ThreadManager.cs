@@ -42,7 +42,7 @@ namespace SimilarPagesFinder
         /// </summary>
         public void WaitForItemsToComplete()
         {
-            while (itemCount != 0) ; 
+            while (Volatile.Read(ref itemCount) != 0) ; 
         }
         private void ExecuteItem(object containerObject)
         {
