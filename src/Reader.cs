@@ -16,7 +16,7 @@ namespace SimilarPagesFinder
 
             try
             {
-                StreamReader str = new StreamReader(path);
+                using StreamReader str = new StreamReader(path);
                 StringBuilder strBuilder = new StringBuilder();
 
                 string st = null;
@@ -52,7 +52,7 @@ namespace SimilarPagesFinder
         {
             try
             {
-                StreamReader str = new StreamReader(path);
+                using StreamReader str = new StreamReader(path);
 
                 string hashStr = "";
                 while ((hashStr = str.ReadLine()) != null)
@@ -81,7 +81,7 @@ namespace SimilarPagesFinder
         {
             try
             {
-                StreamReader str = new StreamReader(path);
+                using StreamReader str = new StreamReader(path);
 
                 string file = str.ReadToEnd();
                 str.Close();

@@ -64,9 +64,9 @@ namespace SimilarPagesFinder
                 OnItemComplete.Invoke(container, items);
             }
 
-            // Reads the field again rather than items, so if new work was queued meanwhile the
-            // all-complete event is skipped.
-            if (itemCount == 0 && OnAllItemsComplete != null)
+            // Tests items rather than the field, so only the item that counted down to zero raises
+            // the all-complete event.
+            if (items == 0 && OnAllItemsComplete != null)
                 OnAllItemsComplete.Invoke();
 
 

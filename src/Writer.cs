@@ -42,7 +42,7 @@ namespace SimilarPagesFinder
         {
             // Each call writes a new .htm file in the temp folder and opens it with the shell's
             // default handler.
-            string path = string.Format("{0}\\{1}", Path.GetTempPath(), "tmp" + DateTime.Now.ToString("dmyhis") + ".htm");
+            string path = string.Format("{0}\\{1}", Path.GetTempPath(), "tmp" + Guid.NewGuid().ToString("N") + ".htm");
             File.WriteAllText(path, s);
             Process.Start(new ProcessStartInfo(path) { UseShellExecute = true });
         }

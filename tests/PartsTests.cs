@@ -55,6 +55,20 @@ namespace SimilarPagesFinder.Tests
 
             await Task.Run(manager.WaitForItemsToComplete).WaitAsync(TimeSpan.FromSeconds(10));
             Assert.Equal(20, done);
+
+            // The last two items both count down before either checks for zero: the all-complete
+            // event is still raised once.
+            manager = new ThreadManager();
+            Barrier bothCounted = new Barrier(2);
+            int allComplete = 0;
+            manager.OnItemComplete += (container, itemsRemaining) => bothCounted.SignalAndWait(10000);
+            manager.OnAllItemsComplete += () => Interlocked.Increment(ref allComplete);
+            manager.QueueItem(() => { });
+            manager.QueueItem(() => { });
+            await Task.Run(manager.WaitForItemsToComplete).WaitAsync(TimeSpan.FromSeconds(10));
+            Assert.True(SpinWait.SpinUntil(() => Volatile.Read(ref allComplete) > 0, 10000));
+            Thread.Sleep(100);
+            Assert.Equal(1, allComplete);
         }
 
         [Fact]
