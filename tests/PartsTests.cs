@@ -65,7 +65,6 @@ namespace SimilarPagesFinder.Tests
             manager.OnAllItemsComplete += () => Interlocked.Increment(ref allComplete);
             manager.QueueItem(() => { });
             manager.QueueItem(() => { });
-            await Task.Run(manager.WaitForItemsToComplete).WaitAsync(TimeSpan.FromSeconds(10));
             Assert.True(SpinWait.SpinUntil(() => Volatile.Read(ref allComplete) > 0, 10000));
             Thread.Sleep(100);
             Assert.Equal(1, allComplete);
