@@ -13,25 +13,21 @@ namespace SimilarPagesFinder
         /// </summary>
         public static double Taminoto(string s1, string s2)
         {
-            double taminoto = 0.0;
-            List<string> st1 = new List<string>();
-            List<string> st2 = new List<string>();
             //make st1 the longer string and st2 the shorter
-            st1 = s1.Length > s2.Length ? makeList(s1) : makeList(s2);
-            st2 = s1.Length > s2.Length ? makeList(s2) : makeList(s1);
-            taminoto = TanimotoCoefficient(st1, st2);
-            taminoto = Math.Round(100.0 - (taminoto * 100.0 * 1.00), 2);
+            List<string> st1 = s1.Length > s2.Length ? makeList(s1) : makeList(s2);
+            List<string> st2 = s1.Length > s2.Length ? makeList(s2) : makeList(s1);
+            double taminoto = TanimotoCoefficient(st1, st2);
+            taminoto = Math.Round(100.0 - (taminoto * 100.0), 2);
             return taminoto;
         }
         private static List<string> makeList(string s)
         {
             List<string> st = new List<string>();
-            string words = s;
             // Words are runs of letters, digits or underscore; punctuation and spacing are
             // ignored.
             Regex reg = new Regex(@"\w+");
 
-            foreach (var item in reg.Matches(words))
+            foreach (var item in reg.Matches(s))
             {
                 st.Add(item.ToString());
             }
