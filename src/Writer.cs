@@ -33,7 +33,7 @@ namespace SimilarPagesFinder
             TextWriter outFile = new StreamWriter(path);
 
 
-            outFile.WriteLine(str); ;
+            outFile.WriteLine(str);
             outFile.Close();
 
         }
